@@ -58,7 +58,8 @@ public static class Scenes
         player.AddComponent<Animator>();
         player.AddComponent<Rigidbody2D>();
         Set(player.AddComponent<Player>(), "layerPoint", Lanes("Lane", -5f).Select(l => l.transform).ToList(),
-            "shieldSprite", Sprite("Shield", 0f, player), "fireEffect", Sprite("Fire", 0f, player), "pauseButton", pause);
+            "shieldSprite", Sprite("Shield", 0f, player, player.transform.position),
+            "fireEffect", Sprite("Fire", 0f, player, player.transform.position), "pauseButton", pause);
 
         var background = Sprite("Background", 0f, null);
         var trigger = Make("BackgroundTrigger", parent: background);
