@@ -39,7 +39,7 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target)
         {
-            ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+            ((GameObject)target).kept = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object
