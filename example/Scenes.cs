@@ -159,7 +159,7 @@ public static class Scenes
     /// <summary>
     /// The host's deserializer: sets serialized fields by name, given as name and value pairs.
     /// </summary>
-    private static T Set<T>(T target, params object[] fields)
+    public static T Set<T>(T target, params object[] fields)
     {
         for (int i = 0; i < fields.Length; i += 2)
         {

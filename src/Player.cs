@@ -131,6 +131,7 @@ public class Player : MonoBehaviour
 		if (other.tag == "Hospital")
 		{
 			isInsideObject = false;
+			pushedGainButton = false;
 		}
 	}
 

@@ -44,7 +44,7 @@ public class Spawner : MonoBehaviour
                 
                 // Virus triggers must be in ascending hospital order, since only the next unused
                 // entry is compared.
-                if (currentWave.GetHospitalNumberTriggerVirus(triggerVirusIndex) == hospitalCount)
+                if (triggerVirusIndex > 0 && currentWave.GetHospitalNumberTriggerVirus(triggerVirusIndex) == hospitalCount)
                 {
                     virusSpawner.spawnVirus(currentWave.GetVirusRandomNumber(triggerVirusIndex));
                     triggerVirusIndex--;
@@ -74,7 +74,7 @@ public class Spawner : MonoBehaviour
                             currentWave.GetLayerPoint(hospitalCount).position,
                                 Quaternion.Euler(0, 0, 0), transform);
 
-                    if (currentWave.GetHospitalNumberTriggerVirus(triggerVirusIndex) == hospitalCount)
+                    if (triggerVirusIndex > 0 && currentWave.GetHospitalNumberTriggerVirus(triggerVirusIndex) == hospitalCount)
                     {
                         virusSpawner.spawnVirus(currentWave.GetVirusRandomNumber(triggerVirusIndex));
 

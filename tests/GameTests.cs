@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -68,6 +69,9 @@ public class GameTests
         Assert.Equal(("950 cc", 50f), (Text("Score"), Gauge));
         Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1f), Find("Hospital0(Clone)").GetComponent<SpriteRenderer>().color);
         Command("gain");
+        Assert.Equal("950 cc", Text("Score"));
+        Command("jump");
+        Command("wait 1.5");
         Assert.Equal("950 cc", Text("Score"));
         UI.addScore(300);
         Assert.Equal("1L 250cc", Text("Score"));
@@ -139,6 +143,13 @@ public class GameTests
         Assert.Equal(3, viruses.Count);
         Assert.NotEqual(viruses[1].y, viruses[2].y);
         Assert.Equal(Find("Spawner").transform, Find("ShieldItem(Clone)").transform.parent);
+
+        // Waves of two hospitals: the first with a virus trigger at its first hospital only, the next with none.
+        WaveConfig Wave(params int[] triggers) => Scenes.Set(ScriptableObject.CreateInstance<WaveConfig>(), "objectPrefab",
+            new[] { Find("Hospital0"), Find("Hospital0") }.ToList(), "hospitalNumberTriggerVirus", triggers.ToList(), "virusRandomNumber", triggers.ToList());
+        var spawner = Scenes.Set(new GameObject("OtherSpawner").AddComponent<Spawner>(), "waveConfigList", new List<WaveConfig> { Wave(0), Wave() });
+        Command("wait 3.5");
+        Assert.Equal(4, Host.objects.Count(o => o.transform.parent == spawner.transform));
     }
 
     [Fact]
