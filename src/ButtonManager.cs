@@ -6,10 +6,10 @@ public class ButtonManager : MonoBehaviour
     public void tryAgain()
     {
         // Null-checked here, so retrying works even without a ScoreKeeper.
-        ScoreKeeper scaoreKeeper = FindObjectOfType<ScoreKeeper>();
-        if (scaoreKeeper != null)
+        ScoreKeeper scoreKeeper = FindObjectOfType<ScoreKeeper>();
+        if (scoreKeeper != null)
         {
-            scaoreKeeper.playerScore = 0; // Reset score to 0
+            scoreKeeper.playerScore = 0; // Reset score to 0
         }
         
         SceneManager.LoadScene("InGame");

@@ -157,12 +157,12 @@ public class Player : MonoBehaviour
 	IEnumerator delayAfterHit()
     {
 		SpriteRenderer playerSprite = GetComponent<SpriteRenderer>();
-		Color deafaultColor = playerSprite.color;
+		Color defaultColor = playerSprite.color;
 		for (int hitcount = 0; hitcount < 5; hitcount++)
         {
 			playerSprite.color = new Color(1f, 1f, 1f, 0f);
 			yield return new WaitForSecondsRealtime(.1f);
-			playerSprite.color = deafaultColor;
+			playerSprite.color = defaultColor;
 			yield return new WaitForSecondsRealtime(.1f);
 		}
 		gotHit = false;

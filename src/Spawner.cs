@@ -34,7 +34,7 @@ public class Spawner : MonoBehaviour
             
             // triggerVirusIndex counts down from the list length, because WaveConfig reads index n
             // as element Count - n, so the triggers are consumed front to back.
-            int triggerVirusIndex = currentWave.GetHospitalNumberTriggerVirusLenght();
+            int triggerVirusIndex = currentWave.GetHospitalNumberTriggerVirusLength();
 
             for (int hospitalCount = 0; hospitalCount < currentWave.GetHospitalCount(); hospitalCount++)
             {
@@ -66,7 +66,7 @@ public class Spawner : MonoBehaviour
             {
                 currentWave = waveConfig;
 
-                int triggerVirusIndex = currentWave.GetHospitalNumberTriggerVirusLenght();
+                int triggerVirusIndex = currentWave.GetHospitalNumberTriggerVirusLength();
 
                 for (int hospitalCount = 0; hospitalCount < currentWave.GetHospitalCount(); hospitalCount++)
                 {

@@ -36,7 +36,7 @@ public class WaveConfig : ScriptableObject
         return virusRandomNumber[virusRandomNumber.Count - index];
     }
 
-    public int GetHospitalNumberTriggerVirusLenght()
+    public int GetHospitalNumberTriggerVirusLength()
     {
         return hospitalNumberTriggerVirus.Count;
     }
