@@ -27,7 +27,7 @@ public class BackgroundControl : MonoBehaviour
 		// only once.
 		if (backgroundTrigger.isRepositionBackground)
         {
-			scrollingBackground.transform.position = new Vector3(0f, 0f, 0f);
+			scrollingBackground.transform.position = Vector3.zero;
 			backgroundTrigger.isRepositionBackground = false;
         }
     }

@@ -39,7 +39,7 @@ public class Hospital : MonoBehaviour
         {
             audioManager.playGiveBloodSound();
             isPushed = true;
-            hospitalSprite.color = new Color(0.5f, 0.5f, 0.5f, 1f);
+            hospitalSprite.color = Color.gray;
             myUI.addScore(score);
             // The gauge does not rise during berserk mode, so berserk cannot be refilled while it
             // drains.

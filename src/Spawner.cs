@@ -40,7 +40,7 @@ public class Spawner : MonoBehaviour
             {
                 Instantiate(currentWave.GetHospitalPrefabs(hospitalCount),
                         currentWave.GetLayerPoint(hospitalCount).position,
-                            Quaternion.Euler(0, 0, 0), transform);
+                            Quaternion.identity, transform);
                 
                 // Virus triggers must be in ascending hospital order, since only the next unused
                 // entry is compared.
@@ -72,7 +72,7 @@ public class Spawner : MonoBehaviour
                 {
                     Instantiate(currentWave.GetHospitalPrefabs(hospitalCount),
                             currentWave.GetLayerPoint(hospitalCount).position,
-                                Quaternion.Euler(0, 0, 0), transform);
+                                Quaternion.identity, transform);
 
                     if (triggerVirusIndex > 0 && currentWave.GetHospitalNumberTriggerVirus(triggerVirusIndex) == hospitalCount)
                     {

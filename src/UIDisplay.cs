@@ -97,7 +97,7 @@ public class UIDisplay : MonoBehaviour
     {
         SpriteRenderer playerSprite = player.GetComponent<SpriteRenderer>();
         Color defaultColorPlayer = playerSprite.color;
-        playerSprite.color = new Color(1f, 0f, 0f, 1f);
+        playerSprite.color = Color.red;
 
         player.isBerserk = true;
         player.fireEffect.SetActive(true);

@@ -18,7 +18,7 @@ public class VirusSpawner : MonoBehaviour
 
 		for(int amount = 0; amount < randomAmount; amount++)
         {
-			virusHomeTown = Instantiate(virus, spawnPositionPoint.position, Quaternion.Euler(0, 0, 0));
+			virusHomeTown = Instantiate(virus, spawnPositionPoint.position, Quaternion.identity);
 			virusHomeTown.transform.parent = this.gameObject.transform;
 			// Each next virus goes in a different lane from the one before it.
 			spawnPositionPoint = randomGeneratePoint(convertTransformToNumber(spawnPositionPoint));
@@ -54,7 +54,7 @@ public class VirusSpawner : MonoBehaviour
 
 	public void GenerateBrand()
     {
-		var brandGenerate = Instantiate(Brand, layerPoint2.position, Quaternion.Euler(0, 0, 0), transform);
+		var brandGenerate = Instantiate(Brand, layerPoint2.position, Quaternion.identity, transform);
 		// Reparented to normalHomeTown so it follows that object rather than the spawner.
 		brandGenerate.transform.SetParent(normalHomeTown.transform);
     }

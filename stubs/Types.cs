@@ -7,6 +7,7 @@ namespace UnityEngine
 {
     public record struct Vector3(float x, float y, float z)
     {
+        public static readonly Vector3 zero = default;
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
@@ -32,12 +33,14 @@ namespace UnityEngine
 
     public struct Quaternion
     {
-        public static Quaternion Euler(float x, float y, float z) => default;
+        public static readonly Quaternion identity = default;
     }
 
     public record struct Color(float r, float g, float b, float a)
     {
         public static readonly Color white = new Color(1f, 1f, 1f, 1f);
+        public static readonly Color red = new Color(1f, 0f, 0f, 1f);
+        public static readonly Color gray = new Color(0.5f, 0.5f, 0.5f, 1f);
     }
 
     public static class Time
