@@ -7,17 +7,16 @@ namespace UnityEngine.UI
 {
     public class Slider : MonoBehaviour
     {
-        public float minValue;
         public float maxValue = 1f;
         private float current;
 
         /// <summary>
-        /// Clamped between minValue and maxValue.
+        /// Clamped between 0 and maxValue.
         /// </summary>
         public float value
         {
             get => current;
-            set => current = Math.Clamp(value, minValue, maxValue);
+            set => current = Math.Clamp(value, 0f, maxValue);
         }
     }
 
